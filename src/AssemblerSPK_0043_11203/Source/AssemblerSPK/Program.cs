@@ -657,7 +657,7 @@ namespace AssemblerSPKFCS
             for (int i = 0; i < Ilosc_rozkazow; i++) {
                 if (R[i].Mnemonik == "VAR") {
                     if (R[i].Dec_adres == -1) {
-                        if (R[i].Alias != "" && R[i].Dec_error != 9) {
+                        if (R[i].Alias != "" && R[i].Dec_error == 0) {
                             start = FindFreeCell(start);
                             R[i].Dec_adres = start;
                             R[i].Hex_adres = DecToHex(R[i].Dec_adres, 2);
@@ -669,7 +669,6 @@ namespace AssemblerSPKFCS
                                     R[j].Dec_adres = start;
                                     R[j].Hex_adres = DecToHex(R[j].Dec_adres, 2);
                                     R[j].Hex_id = R[j].Hex_adres;
-                                    R[j].Dec_error = 0;
                                 }
                                 break;
                             }
