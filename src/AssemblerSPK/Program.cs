@@ -152,7 +152,6 @@ namespace AssemblerSPKFCS
         public string DecToBin(int liczba, int i) {
             var napis = "ERROR";
             int temp = 0;
-            int pocz = i;
             if (liczba >= 0 && liczba <= 65535) {
                 napis = "0000000000000000";
                 napis = napis.Substring(0, i + 1);
