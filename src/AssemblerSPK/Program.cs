@@ -129,8 +129,7 @@ namespace AssemblerSPKFCS
         // FINDS POSITION OF GIVEN SIGN IN STRING 
         //-------------------
         public int SignPosition(string napis, char znak) {
-            var i = 0;
-            for (i = 0; i < napis.Length; i++) {
+            for (int i = 0; i < napis.Length; i++) {
                 if (napis[i] == znak) return i;
             }
             return -1;
