@@ -92,7 +92,7 @@ namespace AssemblerSPKFCS
         // FIND DEC VALUE BY STRING 
         //----------------------
         public int FindMnemonic(string napis) {
-            for (int i = 0; i < 16; i++) {
+            for (int i = 0; i < T_mnemonik.Length; i++) {
                 if (napis == T_mnemonik[i]) {
                     return i;
                 }
